@@ -36,8 +36,9 @@ namespace System.Windows.Forms
         protected override void OnPaint(PaintEventArgs pe)
         {
             base.OnPaint(pe);
-            if (CurrentImage != null)
-                pe.Graphics.DrawImage(CurrentImage, ClientRectangle);
+            Image image = CurrentImage;
+            if (image != null)
+                pe.Graphics.DrawImage(image, ClientRectangle);
             SizeF size = pe.Graphics.MeasureString(Text, Font);
             float x = TextLocation.X == -1 ? (Width - size.Width) / 2 : TextLocation.X;
             float y = TextLocation.Y == -1 ? (Height - size.Height) / 2 : TextLocation.Y;
