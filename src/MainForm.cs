@@ -176,7 +176,7 @@ namespace Zalnetor.Upgrader
                 return;
             }
 
-            if (string.IsNullOrEmpty(DataHelper.Instance.LastVersionData.Last_version))
+            if (string.IsNullOrEmpty(DataHelper.Instance.LastVersionData.Last_version) || !Version.TryParse(DataHelper.Instance.LastVersionData.Last_version, out newestVersion))
             {
                 this.SetMessage("获取新版本号出错，请稍后重试！");
                 return;
@@ -251,7 +251,17 @@ namespace Zalnetor.Upgrader
         {
             this.SetPanel("Third");
 
-            executeCommands(DataHelper.Instance.LastVersionData.Before_commands);
+            try
+            {
+                executeCommands(DataHelper.Instance.LastVersionData.Before_commands);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                this.SetPanel("First");
+                this.SetMessage("出错未知错误！");
+                return;
+            }
 
             string UpDir = System.IO.Path.Combine(System.Windows.Forms.Application.UserAppDataPath, "UploadFiles\\");
             try
@@ -262,6 +272,8 @@ namespace Zalnetor.Upgrader
             catch (Exception ex)
             {
                 logger.Error(ex);
+                this.SetPanel("First");
+                this.SetMessage("无法清空临时目录【" + UpDir + "】，请手动删除！");
                 MessageBox.Show("无法清空临时目录【" + UpDir + "】，请手动删除！");
                 return;
             }
@@ -329,7 +341,17 @@ namespace Zalnetor.Upgrader
                 this.SetMessage("对升级程序自身更新失败！");
                 return;
             }
-            MoveDirectory(UpDir, Application.StartupPath);
+            try
+            {
+                MoveDirectory(UpDir, Application.StartupPath);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                this.SetPanel("First");
+                this.SetMessage("出错未知错误！");
+                return;
+            }
 
             try
             {
@@ -360,7 +382,7 @@ namespace Zalnetor.Upgrader
                 { }
             }
 
-            Main.Soft_info.SoftVersion = lblNewVersion.Text;
+            Main.Soft_info.SoftVersion = DataHelper.Instance.LastVersionData.Last_version;
             Main.Update_Soft_info();
 
             Application.Exit();
@@ -381,12 +403,14 @@ namespace Zalnetor.Upgrader
                 byte[] buf = new byte[1024 * 1024]; //1M
                 var len = 0;
 
-                FileStream fs = System.IO.File.Open(fileToDownload, FileMode.OpenOrCreate);
-                while ((len = requestStream.Read(buf, 0, buf.Length)) > 0)
+                using (FileStream fs = System.IO.File.Open(fileToDownload, FileMode.OpenOrCreate))
                 {
-                    fs.Write(buf, 0, len);
+                    while ((len = requestStream.Read(buf, 0, buf.Length)) > 0)
+                    {
+                        fs.Write(buf, 0, len);
+                    }
+                    fs.Close();
                 }
-                fs.Close();
             }
         }
 
@@ -420,6 +444,7 @@ namespace Zalnetor.Upgrader
                 catch (Exception ex)
                 {
                     logger.Error(ex);
+                    throw;
                 }
             }
 

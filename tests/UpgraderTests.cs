@@ -147,10 +147,9 @@ namespace Zalnetor.Upgrader.Tests
             Assert.Equal("软件代码【nobody】不存在", Assert.Throws<ApiException>(() => DataHelper.Instance.getVersion()).Message);
         }
 
-        [Fact]
-        public void AutoUpgrade_InstallsEveryFileReplacesItselfAndSavesTheVersion()
+        /// <summary>Copies the program to temp/app and the example release to temp/release, lets prepare change them, serves the release and starts "Upgrader.exe -auto" in app.</summary>
+        private Process StartAutoUpgrade(string temp, Action<string, string> prepare)
         {
-            string temp = Path.Combine(Path.GetTempPath(), "upgrader-test-" + Guid.NewGuid().ToString("N"));
             string app = Path.Combine(temp, "app"), release = Path.Combine(temp, "release");
             Directory.CreateDirectory(app);
             Directory.CreateDirectory(release);
@@ -158,13 +157,21 @@ namespace Zalnetor.Upgrader.Tests
                 File.Copy(file, Path.Combine(app, Path.GetFileName(file)));
             foreach (string file in Directory.GetFiles(Path.Combine(BaseDir, "release")))
                 File.Copy(file, Path.Combine(release, Path.GetFileName(file)));
-            new FastZip().CreateZip(Path.Combine(release, "upgrader.zip"), BaseDir, false, @"\bUpgrader\.exe$");
+            prepare(app, release);
             server.Stop();
             StartServer(release);
 
             ProcessStartInfo start = new ProcessStartInfo("mono", "Upgrader.exe -auto") { WorkingDirectory = app, UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            Process upgrader = Process.Start(start);
+            return Process.Start(start);
+        }
+
+        [Fact]
+        public void AutoUpgrade_InstallsEveryFileReplacesItselfAndSavesTheVersion()
+        {
+            string temp = Path.Combine(Path.GetTempPath(), "upgrader-test-" + Guid.NewGuid().ToString("N")), app = Path.Combine(temp, "app");
+            Process upgrader = StartAutoUpgrade(temp, (_, release) =>
+                new FastZip().CreateZip(Path.Combine(release, "upgrader.zip"), BaseDir, false, @"\bUpgrader\.exe$"));
 
             bool exited = upgrader.WaitForExit(60000);
             if (!exited) upgrader.Kill();
@@ -174,6 +181,28 @@ namespace Zalnetor.Upgrader.Tests
             Assert.True(File.Exists(Path.Combine(app, "Upgrader.exe.temp")));
             Assert.True(File.Exists(Path.Combine(app, "Upgrader.exe")));
             Assert.Contains("\"SoftVersion\": \"1.1.0.0\"", File.ReadAllText(Path.Combine(app, "Soft_info.json")));
+            Directory.Delete(temp, true);
+        }
+
+        [Theory]
+        [InlineData("run nosuchfile.exe", "")]
+        [InlineData("kill demosoft", "readme.txt")]
+        public void AutoUpgrade_FailingBeforeCommandOrFileInTheWay_StopsAndKeepsTheOldVersion(string beforeCommands, string inTheWay)
+        {
+            string temp = Path.Combine(Path.GetTempPath(), "upgrader-test-" + Guid.NewGuid().ToString("N")), app = Path.Combine(temp, "app");
+            Process upgrader = StartAutoUpgrade(temp, (appDir, release) =>
+            {
+                string json = Path.Combine(release, "release.json");
+                File.WriteAllText(json, File.ReadAllText(json).Replace("kill demosoft", beforeCommands));
+                if (inTheWay != "") Directory.CreateDirectory(Path.Combine(appDir, inTheWay));
+            });
+
+            string log = Path.Combine(app, "Upgrader.log");
+            WaitFor(() => upgrader.HasExited || File.Exists(log) && File.ReadAllText(log).Contains("ERROR"));
+            bool exited = upgrader.WaitForExit(3000);
+            if (!exited) upgrader.Kill();
+            Assert.False(exited);
+            Assert.Contains("\"SoftVersion\": \"1.0.0.0\"", File.ReadAllText(Path.Combine(app, "Soft_info.json")));
             Directory.Delete(temp, true);
         }
 
