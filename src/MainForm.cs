@@ -187,7 +187,7 @@ namespace Zalnetor.Upgrader
             {
                 this.SetMessage("您的软件已经是最新版，无需升级！");
             }
-            else if (Zalnetor.Upgrader.Core.Main.Soft_info.AutoUpdate || AutoStart)
+            else if (Main.Soft_info.AutoUpdate || AutoStart)
             {
                 this.StartUpdate();
             }
@@ -239,9 +239,9 @@ namespace Zalnetor.Upgrader
         {
             if (string.IsNullOrEmpty(cmdList)) return;
 
-            List<Zalnetor.Upgrader.Command.BaseCommand> commands = CommandFactory.CreateCommands(cmdList);
+            List<BaseCommand> commands = CommandFactory.CreateCommands(cmdList);
 
-            foreach (Zalnetor.Upgrader.Command.BaseCommand cmd in commands)
+            foreach (BaseCommand cmd in commands)
             {
                 cmd.Execute();
             }
