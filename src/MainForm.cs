@@ -182,7 +182,6 @@ namespace Zalnetor.Upgrader
                 return;
             }
 
-            newestVersion = new Version(DataHelper.Instance.LastVersionData.Last_version);
             if (softVersion >= newestVersion)
             {
                 this.SetMessage("您的软件已经是最新版，无需升级！");
@@ -409,7 +408,6 @@ namespace Zalnetor.Upgrader
                     {
                         fs.Write(buf, 0, len);
                     }
-                    fs.Close();
                 }
             }
         }
