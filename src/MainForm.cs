@@ -176,7 +176,7 @@ namespace Zalnetor.Upgrader
                 return;
             }
 
-            if (string.IsNullOrEmpty(DataHelper.Instance.LastVersionData.Last_version) || !Version.TryParse(DataHelper.Instance.LastVersionData.Last_version, out newestVersion))
+            if (!Version.TryParse(DataHelper.Instance.LastVersionData.Last_version, out newestVersion))
             {
                 this.SetMessage("获取新版本号出错，请稍后重试！");
                 return;
